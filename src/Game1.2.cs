@@ -700,6 +700,22 @@ namespace CardArcade6
             printtradstring(x, y, text, col, solid);
         }
 
+        // The four-argument forms draw without the backing box.
+        private void printtradstring(int x, int y, string str, Color col)
+        {
+            printtradstring(x, y, str, col, false);
+        }
+
+        private void printtradstringRJ(int x, int y, string str, Color col)
+        {
+            printtradstringRJ(x, y, str, col, false);
+        }
+
+        private void printtradint(int x, int y, int s, Color col)
+        {
+            printtradint(x, y, s, col, false);
+        }
+
         /// <summary>
         /// This centres the same way as printtradstring, but the measured width is multiplied by
         /// size.

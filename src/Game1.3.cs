@@ -113,7 +113,7 @@ namespace CardArcade6
                 {
                     Z -= (byte)((((float)gameTime.TotalGameTime.Milliseconds - 500f) / 500f) * 64f);
                 }
-                Color c = new Color(0, 0, 255, Z);
+                Color c = new Color((byte)0, (byte)0, (byte)255, Z);
                 int x1, y1, x2, y2;
                 x1 = slot[which].returnX();
                 y1 = slot[which].returnY();
@@ -137,7 +137,7 @@ namespace CardArcade6
                 {
                     Z -= (byte)((((float)gameTime.TotalGameTime.Milliseconds - 500f) / 500f) * 64f);
                 }
-                Color c = new Color(0, 255, 0, Z);
+                Color c = new Color((byte)0, (byte)255, (byte)0, Z);
                 int x1, y1, x2, y2;
                 x1 = slot[which].returnX();
                 y1 = slot[which].returnY();
@@ -279,7 +279,7 @@ namespace CardArcade6
                 {
                     Z -= (byte)((((float)gameTime.TotalGameTime.Milliseconds - 500f) / 500f) * 64f);
                 }
-                Color c = new Color(0, 255, 0, Z);
+                Color c = new Color((byte)0, (byte)255, (byte)0, Z);
 
                 int x1, y1, x2, y2;
                 x1 = stock.returnX();

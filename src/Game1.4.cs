@@ -449,4 +449,19 @@ namespace CardArcade6
 		}
 
     }
+
+    /// <summary>
+    /// The game modes as CalculateBonus numbers them.
+    /// </summary>
+    enum decks
+    {
+        thirteenpile = 1,
+        mirrorball = 2,
+        relativity = 3,
+        ascendent = 4,
+        royalcourtship = 5,
+        eliminatria = 6,
+        robin = 7,
+        amaze = 8
+    }
 }

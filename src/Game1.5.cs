@@ -746,7 +746,7 @@ namespace CardArcade6
                 GamePadState pad24 = GamePad.GetState(curplayerindex);
                 if (pad24.Buttons.A == ButtonState.Pressed || Keyboard.GetState().IsKeyDown(Keys.Space))
                 {
-                    if (mouseCanClick == true && player == 1)
+                    if (mouseCanClick == true && p == 1)
                     {
                         mouseCanClick = false;
                         OnLButtonDown(gameTime);
@@ -763,7 +763,7 @@ namespace CardArcade6
                         // The shortcut works only for player 1, in progmode 3, outside the menu.
                         // It starts the clock if it is not running, so using it counts as play
                         // time.
-                        if (canPressShortcut == true && player == 1 && progmode == 3 && inMenu == false)
+                        if (canPressShortcut == true && p == 1 && progmode == 3 && inMenu == false)
                         {
                             canPressShortcut = false;
 
@@ -786,7 +786,7 @@ namespace CardArcade6
                     GamePadState pad25 = GamePad.GetState(curplayerindex);
                     if (pad25.Buttons.LeftShoulder == ButtonState.Pressed || Keyboard.GetState().IsKeyDown(Keys.Tab))
                     {
-                        if (canPressShortcut == true && player == 1 && progmode == 3 && inMenu == false)
+                        if (canPressShortcut == true && p == 1 && progmode == 3 && inMenu == false)
                         {
                             canPressShortcut = false;
 
@@ -807,7 +807,7 @@ namespace CardArcade6
                     GamePadState pad25 = GamePad.GetState(curplayerindex);
                     if (pad25.Buttons.Y == ButtonState.Pressed || Keyboard.GetState().IsKeyDown(Keys.Tab))
                     {
-                        if (canPressShortcut == true && player == 1 && progmode == 3 && inMenu == false)
+                        if (canPressShortcut == true && p == 1 && progmode == 3 && inMenu == false)
                         {
                             canPressShortcut = false;
 
@@ -857,7 +857,7 @@ namespace CardArcade6
                 // A controller disconnecting during player 1's play (progmode 3, no menu open)
                 // opens the pause menu without any button press. Because inMenu becomes true, this
                 // does not repeat on later frames.
-                if (((pad26.Buttons.Start == ButtonState.Pressed || Keyboard.GetState().IsKeyDown(Keys.Enter)) && canPressStart == true) || (pad26.IsConnected == false && player == 1 && inMenu == false && progmode == 3))
+                if (((pad26.Buttons.Start == ButtonState.Pressed || Keyboard.GetState().IsKeyDown(Keys.Enter)) && canPressStart == true) || (pad26.IsConnected == false && p == 1 && inMenu == false && progmode == 3))
                 {
                     canPressStart = false;
 
@@ -868,7 +868,7 @@ namespace CardArcade6
                         mousePositionPaused = mousePosition;
                         SetupMenu();
                     }
-                    else if (inGameMenu == true || inMenu == true || inModeMenu == true || (player == 1 && progmode == 0))
+                    else if (inGameMenu == true || inMenu == true || inModeMenu == true || (p == 1 && progmode == 0))
                     {
                         mouseCanClick = false;
                         OnLButtonDown(gameTime);
@@ -908,7 +908,7 @@ namespace CardArcade6
                             // screen and steps scriptedDemoUpTo through 0..4 in a loop. Otherwise
                             // the demo gives way to a real game from round 1 with the score reset.
                             case 15: // END
-                                if (player == 0)
+                                if (p == 0)
                                 {
                                     progmode = 0;
                                     scriptedDemoUpTo++;
@@ -938,7 +938,7 @@ namespace CardArcade6
                     {
                             // Start skips the rest of the demo and begins a real game, but only
                             // for player 1.
-                            if (player == 1 && progmode == 3)
+                            if (p == 1 && progmode == 3)
                             {
                                 // canPressStart is cleared so the same held Start does not open
                                 // the pause menu once normal input resumes.

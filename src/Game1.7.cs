@@ -756,7 +756,7 @@ namespace CardArcade6
                     if (slot[whichclickedon].isEmpty())
                     {
                         slot[whichclickedon].newCard(slot[25].whatCard());
-                        if (p == 1)
+                        if (!inScriptedDemo)
                         {
                             slot[25].newCard(deck.returnCard());
                         }
@@ -776,7 +776,7 @@ namespace CardArcade6
                     {
                         pile[0].newCard(slot[whichclickedon].whatCard(), false);
                         slot[whichclickedon].newCard(slot[25].whatCard());
-                        if (p == 1)
+                        if (!inScriptedDemo)
                         {
                             slot[25].newCard(deck.returnCard());
                         }

@@ -10,7 +10,7 @@ using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 using System.Xml.Serialization;
-using Color = Microsoft.Xna.Framework.Graphics.Color;
+using Color = Microsoft.Xna.Framework.Color;
 
 namespace CardArcade6
 {
@@ -333,10 +333,8 @@ namespace CardArcade6
 
         protected override void EndRun()
         {
-            // The ranking thread is started in Initialize and is stopped here so that it cannot
-            // keep the process alive after the game loop ends; Abort raises a ThreadAbortException
-            // inside networkThreadUpdate.
-            rankingThread.Abort();
+            // The ranking thread is started in Initialize as a background thread, so it cannot
+            // keep the process alive after the game loop ends.
             base.EndRun();
         }
 
@@ -475,8 +473,9 @@ namespace CardArcade6
 
             Guide.NotificationPosition = NotificationPosition.TopRight;                
             // The rankings run on their own thread so that network work does not stall the game
-            // loop. EndRun must abort it.
+            // loop. As a background thread it ends with the process.
             rankingThread = new Thread(networkThreadUpdate);
+            rankingThread.IsBackground = true;
             rankingThread.Start();
             base.Initialize();
         }

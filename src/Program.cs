@@ -1,3 +1,4 @@
+using System;
 using CardArcade6;
 
 namespace CardArcade6
@@ -12,9 +13,19 @@ namespace CardArcade6
 		{
 			// Disposing the game after Run returns releases its graphics device and loaded
 			// content.
-			using (Game1 game = new Game1 ())
+			try
 			{
-				game.Run ();
+				using (Game1 game = new Game1 ())
+				{
+					game.Run ();
+				}
+			}
+			catch (Exception e)
+			{
+				using (CrashDebugGame game = new CrashDebugGame (e))
+				{
+					game.Run ();
+				}
 			}
 		}
 

@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace CardArcade6.Tests
+{
+    /// <summary>
+    /// MonoGame keeps its graphics on the thread that first used it, so every test runs its game
+    /// on this one thread. Profiles are written under a temporary folder.
+    /// </summary>
+    static class GameThread
+    {
+        static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+
+        static GameThread()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "cardarcade6-tests-" + Environment.ProcessId));
+            Thread thread = new Thread(() => { foreach (Action a in work.GetConsumingEnumerable()) a(); });
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        public static void Run(Action test)
+        {
+            Exception failure = null;
+            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            {
+                work.Add(() => { try { test(); } catch (Exception e) { failure = e; } finally { done.Set(); } });
+                done.Wait();
+            }
+            if (failure != null)
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
+        }
+
+        /// <summary>Starts the real game, steps it to its title screen, runs the test and ends it.</summary>
+        public static void Play(Action<TestGame> test, bool full = false)
+        {
+            Run(() =>
+            {
+                Guide.SetTrialMode(!full);
+                using (TestGame game = new TestGame())
+                {
+                    game.RunOneFrame();
+                    game.Frames(3);
+                    test(game);
+                }
+            });
+        }
+    }
+
+    /// <summary>The game driven frame by frame with a chosen clock, read and set by reflection.</summary>
+    public class TestGame : Game1
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        public double Time = 100000;
+
+        public void Frame(double ms = 20)
+        {
+            Time += ms;
+            GameTime gameTime = new GameTime(TimeSpan.FromMilliseconds(Time), TimeSpan.FromMilliseconds(ms));
+            Update(gameTime);
+            Draw(gameTime);
+        }
+
+        public void Frames(int count, double ms = 20)
+        {
+            for (int i = 0; i < count; i++) Frame(ms);
+        }
+
+        /// <summary>Steps until the condition holds, failing after the given game time.</summary>
+        public void Until(Func<bool> condition, double ms = 60000, double step = 20)
+        {
+            for (double t = 0; !condition(); t += step)
+            {
+                Assert.True(t < ms, "condition not met in time");
+                Frame(step);
+            }
+        }
+
+        public T Get<T>(string field) { return (T)typeof(Game1).GetField(field, Any).GetValue(this); }
+
+        public void Set(string field, object value) { typeof(Game1).GetField(field, Any).SetValue(this, value); }
+
+        public object Call(string method, params object[] args)
+        {
+            MethodInfo m = typeof(Game1).GetMethods(Any).First(x => x.Name == method && x.GetParameters().Length == args.Length);
+            return m.Invoke(this, args);
+        }
+
+        public Savedata Save { get { return Get<Savedata>("curPlayerSave"); } }
+        public string[] Notice { get { return Get<string[]>("notificationString"); } }
+
+        /// <summary>Holds the stand-in pad's buttons for one frame, then releases them for one.</summary>
+        public void Press(params Buttons[] buttons)
+        {
+            GamePad.Set(Vector2.Zero, Vector2.Zero, buttons);
+            Frame();
+            GamePad.Set(Vector2.Zero, Vector2.Zero);
+            Frame();
+        }
+
+        public void ClickAt(float x, float y)
+        {
+            Set("mousePosition", new Vector2(x, y));
+            Press(Buttons.A);
+        }
+
+        dynamic Button(int i) { return Get<Array>("button").GetValue(i); }
+
+        public int FindButton(string label)
+        {
+            Array buttons = Get<Array>("button");
+            for (int i = 0; i < buttons.Length; i++)
+            {
+                object b = buttons.GetValue(i);
+                if (Invoke<string>(b, "returnLabel") == label && Invoke<bool>(b, "isEnabled")) return i;
+            }
+            return -1;
+        }
+
+        public void Click(string label)
+        {
+            int i = FindButton(label);
+            Assert.True(i >= 0, "no enabled button \"" + label + "\"");
+            object b = Get<Array>("button").GetValue(i);
+            ClickAt(Invoke<int>(b, "returnX") + Invoke<int>(b, "returnWidth") / 2f, Invoke<int>(b, "returnY") + Invoke<int>(b, "returnHeight") / 2f);
+        }
+
+        public void ClickSlot(int i)
+        {
+            object s = Get<Array>("slot").GetValue(i);
+            ClickAt(Invoke<int>(s, "returnX") + 20, Invoke<int>(s, "returnY") + 30);
+        }
+
+        public static T Invoke<T>(object target, string method, params object[] args)
+        {
+            return (T)target.GetType().GetMethod(method, Any, args.Select(a => a.GetType()).ToArray()).Invoke(target, args);
+        }
+
+        /// <summary>Start joins player one on the title.</summary>
+        public void Join()
+        {
+            Press(Buttons.Start);
+            Until(() => !Get<bool>("stallingForTime"));
+        }
+
+        /// <summary>From the title: new game, then the mode and the game or course.</summary>
+        public void NewGame(string mode, string game)
+        {
+            Click("new game");
+            Click(mode);
+            Click(game);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            // The ranking thread goes on after the game: leave it idle.
+            Set("p", 0);
+            GamePad.Set(Vector2.Zero, Vector2.Zero);
+            Guide.SetTrialMode(true);
+            while (Gamer.Remove(PlayerIndex.One) != null) { }
+            base.Dispose(disposing);
+        }
+    }
+}
