@@ -13,18 +13,19 @@ namespace CardArcade6
 		{
 			// Disposing the game after Run returns releases its graphics device and loaded
 			// content.
-			try
+			using (Game1 game = new Game1 ())
 			{
-				using (Game1 game = new Game1 ())
+				try
 				{
 					game.Run ();
 				}
-			}
-			catch (Exception e)
-			{
-				using (CrashDebugGame game = new CrashDebugGame (e))
+				catch (Exception e)
 				{
-					game.Run ();
+					// The crash screen runs as a game of its own with the exception.
+					using (CrashDebugGame crash = new CrashDebugGame (e))
+					{
+						crash.Run ();
+					}
 				}
 			}
 		}

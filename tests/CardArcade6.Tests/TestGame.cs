@@ -5,7 +5,9 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -31,10 +33,18 @@ namespace CardArcade6.Tests
 
         public static void Run(Action test)
         {
+            // MonoGame closes OpenAL when a game is disposed and does not open it again for the
+            // next game in the same process; and it deletes a disposed game's GL context in the
+            // next game's run loop, after that context's window is gone, which crashes GLX.
+            Action reset = () =>
+            {
+                typeof(SoundEffect).Assembly.GetType("Microsoft.Xna.Framework.Audio.OpenALSoundController").GetMethod("EnsureInitialized").Invoke(null, null);
+                ((System.Collections.IList)typeof(GraphicsDevice).GetField("_disposeContexts", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+            };
             Exception failure = null;
             using (ManualResetEventSlim done = new ManualResetEventSlim())
             {
-                work.Add(() => { try { test(); } catch (Exception e) { failure = e; } finally { done.Set(); } });
+                work.Add(() => { try { reset(); test(); } catch (Exception e) { failure = e; } finally { done.Set(); } });
                 done.Wait();
             }
             if (failure != null)
@@ -96,6 +106,14 @@ namespace CardArcade6.Tests
             return m.Invoke(this, args);
         }
 
+        public bool Exited;
+
+        protected override void OnExiting(object sender, ExitingEventArgs args)
+        {
+            Exited = true;
+            base.OnExiting(sender, args);
+        }
+
         public Savedata Save { get { return Get<Savedata>("curPlayerSave"); } }
         public string[] Notice { get { return Get<string[]>("notificationString"); } }
 
@@ -108,21 +126,22 @@ namespace CardArcade6.Tests
             Frame();
         }
 
+        /// <summary>Puts the pointer there for a frame (menus enable what it is over), then presses A.</summary>
         public void ClickAt(float x, float y)
         {
             Set("mousePosition", new Vector2(x, y));
+            Frame();
             Press(Buttons.A);
         }
 
-        dynamic Button(int i) { return Get<Array>("button").GetValue(i); }
-
+        /// <summary>The placed button with that label, menu buttons (the higher numbers) first.</summary>
         public int FindButton(string label)
         {
             Array buttons = Get<Array>("button");
-            for (int i = 0; i < buttons.Length; i++)
+            for (int i = buttons.Length - 1; i >= 0; i--)
             {
                 object b = buttons.GetValue(i);
-                if (Invoke<string>(b, "returnLabel") == label && Invoke<bool>(b, "isEnabled")) return i;
+                if (Invoke<string>(b, "returnLabel") == label && Invoke<int>(b, "returnX") != -1) return i;
             }
             return -1;
         }
@@ -130,7 +149,7 @@ namespace CardArcade6.Tests
         public void Click(string label)
         {
             int i = FindButton(label);
-            Assert.True(i >= 0, "no enabled button \"" + label + "\"");
+            Assert.True(i >= 0, "no button \"" + label + "\"");
             object b = Get<Array>("button").GetValue(i);
             ClickAt(Invoke<int>(b, "returnX") + Invoke<int>(b, "returnWidth") / 2f, Invoke<int>(b, "returnY") + Invoke<int>(b, "returnHeight") / 2f);
         }
