@@ -51,11 +51,15 @@ namespace CardArcade6.Tests
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
         }
 
+        /// <summary>The stand-in storage device's folder.</summary>
+        public static string Storage { get { return Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "CardArcade6"); } }
+
         /// <summary>Starts the real game, steps it to its title screen, runs the test and ends it.</summary>
-        public static void Play(Action<TestGame> test, bool full = false)
+        public static void Play(Action<TestGame> test, bool full = false, bool keepProfiles = false)
         {
             Run(() =>
             {
+                if (!keepProfiles && Directory.Exists(Storage)) Directory.Delete(Storage, true);
                 Guide.SetTrialMode(!full);
                 using (TestGame game = new TestGame())
                 {
@@ -170,6 +174,13 @@ namespace CardArcade6.Tests
         {
             Press(Buttons.Start);
             Until(() => !Get<bool>("stallingForTime"));
+        }
+
+        /// <summary>Pause menu, give up.</summary>
+        public void GiveUp()
+        {
+            Press(Buttons.Start);
+            Click("give up");
         }
 
         /// <summary>From the title: new game, then the mode and the game or course.</summary>

@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Microsoft.Xna.Framework.Net;
+using Xunit;
+
+namespace CardArcade6.Tests
+{
+    public class NetworkTests
+    {
+        static void Send(LocalNetworkGamer me, NetworkGamer to, int table, int entry, int score, string name)
+        {
+            PacketWriter writer = new PacketWriter();
+            writer.Write(table);
+            writer.Write(entry);
+            writer.Write(score);
+            writer.Write(name);
+            me.SendData(writer, SendDataOptions.ReliableInOrder, to);
+        }
+
+        [Fact]
+        public void TheGameHostsAndSwapsRankingTablesWithAnotherConsole()
+        {
+            GameThread.Play(game =>
+            {
+                game.Join();
+                NetworkHighscores nhs = game.Get<NetworkHighscores>("nhs");
+                nhs.highScores[0] = 12345;
+                nhs.highscoresinit[0] = "HOST";
+                nhs.numberOfEntries[0] = 1;
+                game.NewGame("arcade mode", "Three Peaks");
+                game.Until(() => game.Get<int>("progmode") == 3);
+
+                // The other console: find the game's session after its three searches, and join.
+                AvailableNetworkSession open = null;
+                for (int i = 0; i < 200 && open == null; i++, Thread.Sleep(20))
+                    open = NetworkSession.EndFind(NetworkSession.BeginFind(NetworkSessionType.PlayerMatch, 1, null, null, null)).FirstOrDefault();
+                Assert.NotNull(open);
+                NetworkSession other = NetworkSession.Join(open);
+                LocalNetworkGamer me = other.LocalGamers[0];
+                NetworkGamer host = other.RemoteGamers.Single();
+
+                List<string> received = new List<string>();
+                PacketReader reader = new PacketReader();
+                for (int i = 0; i < 500 && !received.Contains("-1 -1 -1 recv"); i++, Thread.Sleep(10))
+                {
+                    while (me.IsDataAvailable)
+                    {
+                        NetworkGamer sender;
+                        me.ReceiveData(reader, out sender);
+                        Assert.False(sender.IsLocal);
+                        received.Add(reader.ReadInt32() + " " + reader.ReadInt32() + " " + reader.ReadInt32() + " " + reader.ReadString());
+                    }
+                }
+                Assert.Equal(new[] { "0 0 12345 HOST", "-1 -1 -1 recv" }, received);
+
+                Send(me, host, 1, 0, 23456, "GUEST");
+                Send(me, host, 6, 0, 34567, "GUEST");
+                Send(me, host, -1, -1, -1, "recv");
+                for (int i = 0; i < 500 && nhs.numberOfChallengeEntries[1] == 0; i++) Thread.Sleep(10);
+                other.Dispose();
+
+                Assert.Equal(1, nhs.numberOfEntries[1]);
+                Assert.Equal(23456, nhs.highScores[10000]);
+                Assert.Equal("GUEST", nhs.highscoresinit[10000]);
+                Assert.Equal(34567, nhs.challengeHighScores[10000]);
+            }, full: true);
+        }
+
+        [Fact]
+        public void ReceivedScoresAreCheckedAndABetterOneReplacesTheSameName()
+        {
+            GameThread.Play(game =>
+            {
+                NetworkHighscores nhs = game.Get<NetworkHighscores>("nhs");
+                game.Call("UpdateNetworkRanking", 2, false, 5000, "ANN");
+                game.Call("UpdateNetworkRanking", 2, false, 9000, "BOB");
+                game.Call("UpdateNetworkRanking", 2, false, 7000, "CAL");
+                Assert.Equal(new[] { 9000, 7000, 5000 }, nhs.highScores.Skip(20000).Take(3));
+                game.Call("UpdateNetworkRanking", 2, false, 8000, "ANN");
+                game.Call("UpdateNetworkRanking", 2, false, 100, "BOB");
+                Assert.Equal(3, nhs.numberOfEntries[2]);
+                Assert.Equal(new[] { 9000, 8000, 7000 }, nhs.highScores.Skip(20000).Take(3));
+                Assert.Equal(new[] { "BOB", "ANN", "CAL" }, nhs.highscoresinit.Skip(20000).Take(3));
+            });
+        }
+    }
+}
