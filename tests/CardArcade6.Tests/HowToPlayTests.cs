@@ -6,10 +6,6 @@ namespace CardArcade6.Tests
 {
     public class HowToPlayTests
     {
-        static int Card(TestGame game, int slot) { return TestGame.Invoke<int>(game.Get<Array>("slot").GetValue(slot), "whatCard"); }
-
-        static int Value(TestGame game, int slot) { return TestGame.Invoke<int>(game.Get<Array>("slot").GetValue(slot), "whatValue"); }
-
         /// <summary>Steps the demo until only its END step is left.</summary>
         static void RunScript(TestGame game)
         {
@@ -26,9 +22,9 @@ namespace CardArcade6.Tests
                 game.NewGame("how to play", "5x5 Poker");
                 game.Until(() => game.Get<bool>("inScriptedDemo"));
                 RunScript(game);
-                Assert.Equal(new[] { 25, 17, 7, 28, 9, 48 }, new[] { 0, 1, 7, 11, 8, 18 }.Select(s => Card(game, s)));
+                Assert.Equal(new[] { 25, 17, 7, 28, 9, 48 }, new[] { 0, 1, 7, 11, 8, 18 }.Select(s => game.Slots[s].whatCard()));
                 int[] rows = game.Get<int[]>("pointvalue");
-                int[] columns = Enumerable.Range(0, 5).Select(s => Value(game, s)).ToArray();
+                int[] columns = Enumerable.Range(0, 5).Select(s => game.Slots[s].whatValue()).ToArray();
                 Assert.Equal(new[] { 0, 6000, 0, 6000, 0 }, rows);
                 Assert.Equal(new[] { 2000, 7000, 2000, 4000, 0 }, columns);
                 Assert.Equal(rows.Sum() + columns.Sum(), game.Get<int>("score1"));

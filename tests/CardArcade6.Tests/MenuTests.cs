@@ -76,10 +76,10 @@ namespace CardArcade6.Tests
                 Assert.False(game.Get<bool>("inModeMenu"));
                 game.NewGame("arcade mode", "Three Peaks");
                 game.Until(() => game.Get<int>("progmode") == 3);
-                object stock = game.Get<object>("stock");
-                int before = TestGame.Invoke<int>(stock, "howMany");
+                McStockPile stock = game.Get<McStockPile>("stock");
+                int before = stock.howMany();
                 game.Press(Buttons.RightShoulder);
-                Assert.Equal(before - 1, TestGame.Invoke<int>(stock, "howMany"));
+                Assert.Equal(before - 1, stock.howMany());
             });
         }
 

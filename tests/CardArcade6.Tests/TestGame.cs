@@ -72,7 +72,7 @@ namespace CardArcade6.Tests
     }
 
     /// <summary>The game driven frame by frame with a chosen clock, read and set by reflection.</summary>
-    public class TestGame : Game1
+    class TestGame : Game1
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
         public double Time = 100000;
@@ -130,6 +130,9 @@ namespace CardArcade6.Tests
             Frame();
         }
 
+        /// <summary>The round-end banner once the round has ended.</summary>
+        public string Condition { get { return Get<string>("condition2").Trim(); } }
+
         /// <summary>Puts the pointer there for a frame (menus enable what it is over), then presses A.</summary>
         public void ClickAt(float x, float y)
         {
@@ -141,12 +144,8 @@ namespace CardArcade6.Tests
         /// <summary>The placed button with that label, menu buttons (the higher numbers) first.</summary>
         public int FindButton(string label)
         {
-            Array buttons = Get<Array>("button");
-            for (int i = buttons.Length - 1; i >= 0; i--)
-            {
-                object b = buttons.GetValue(i);
-                if (Invoke<string>(b, "returnLabel") == label && Invoke<int>(b, "returnX") != -1) return i;
-            }
+            for (int i = MenuButtons.Length - 1; i >= 0; i--)
+                if (MenuButtons[i].returnLabel() == label && MenuButtons[i].returnX() != -1) return i;
             return -1;
         }
 
@@ -154,19 +153,29 @@ namespace CardArcade6.Tests
         {
             int i = FindButton(label);
             Assert.True(i >= 0, "no button \"" + label + "\"");
-            object b = Get<Array>("button").GetValue(i);
-            ClickAt(Invoke<int>(b, "returnX") + Invoke<int>(b, "returnWidth") / 2f, Invoke<int>(b, "returnY") + Invoke<int>(b, "returnHeight") / 2f);
+            ClickButton(i);
         }
+
+        public McCardSlot[] Slots { get { return Get<McCardSlot[]>("slot"); } }
+        public McCardPile[] Piles { get { return Get<McCardPile[]>("pile"); } }
+        public McButton[] MenuButtons { get { return Get<McButton[]>("button"); } }
+        public int Score { get { return Get<int>("score1"); } }
 
         public void ClickSlot(int i)
         {
-            object s = Get<Array>("slot").GetValue(i);
-            ClickAt(Invoke<int>(s, "returnX") + 20, Invoke<int>(s, "returnY") + 30);
+            ClickAt(Slots[i].returnX() + 20, Slots[i].returnY() + 30);
         }
 
-        public static T Invoke<T>(object target, string method, params object[] args)
+        public void ClickButton(int i)
         {
-            return (T)target.GetType().GetMethod(method, Any, args.Select(a => a.GetType()).ToArray()).Invoke(target, args);
+            ClickAt(MenuButtons[i].returnX() + MenuButtons[i].returnWidth() / 2f, MenuButtons[i].returnY() + MenuButtons[i].returnHeight() / 2f);
+        }
+
+        /// <summary>From the title, joined: arcade mode, that game, until its round is in play.</summary>
+        public void StartArcade(string game)
+        {
+            NewGame("arcade mode", game);
+            Until(() => Get<int>("progmode") == 3);
         }
 
         /// <summary>Start joins player one on the title.</summary>
