@@ -56,6 +56,9 @@ namespace CardArcade6.Tests
                 Assert.Equal(new[] { "0 0 12345 HOST", "-1 -1 -1 recv" }, received);
 
                 Send(me, host, 1, 0, 23456, "GUEST");
+                Send(me, host, 1, 1, 300000, "HIGH");
+                Send(me, host, 1, 2, 0, "ZERO");
+                Send(me, host, 10, 0, 5000, "TABLE");
                 Send(me, host, 6, 0, 34567, "GUEST");
                 Send(me, host, -1, -1, -1, "recv");
                 for (int i = 0; i < 500 && nhs.numberOfChallengeEntries[1] == 0; i++) Thread.Sleep(10);
@@ -78,11 +81,21 @@ namespace CardArcade6.Tests
                 game.Call("UpdateNetworkRanking", 2, false, 9000, "BOB");
                 game.Call("UpdateNetworkRanking", 2, false, 7000, "CAL");
                 Assert.Equal(new[] { 9000, 7000, 5000 }, nhs.highScores.Skip(20000).Take(3));
+                game.Call("UpdateNetworkRanking", 2, false, 1000, "DEE");
                 game.Call("UpdateNetworkRanking", 2, false, 8000, "ANN");
                 game.Call("UpdateNetworkRanking", 2, false, 100, "BOB");
-                Assert.Equal(3, nhs.numberOfEntries[2]);
-                Assert.Equal(new[] { 9000, 8000, 7000 }, nhs.highScores.Skip(20000).Take(3));
-                Assert.Equal(new[] { "BOB", "ANN", "CAL" }, nhs.highscoresinit.Skip(20000).Take(3));
+                Assert.Equal(4, nhs.numberOfEntries[2]);
+                Assert.Equal(new[] { 9000, 8000, 7000, 1000 }, nhs.highScores.Skip(20000).Take(4));
+                Assert.Equal(new[] { "BOB", "ANN", "CAL", "DEE" }, nhs.highscoresinit.Skip(20000).Take(4));
+
+                // A full challenge table keeps its 10000 entries: the last drops out, a lower score stays out.
+                for (int i = 0; i < 10000; i++) { nhs.challengeHighScores[i] = 200000 - 10 * i; nhs.chighscoresinit[i] = "N" + i; }
+                nhs.numberOfChallengeEntries[0] = 10000;
+                game.Call("UpdateNetworkRanking", 0, true, 150005, "NEW");
+                game.Call("UpdateNetworkRanking", 0, true, 100, "LOW");
+                Assert.Equal(10000, nhs.numberOfChallengeEntries[0]);
+                Assert.Equal("NEW", nhs.chighscoresinit[5000]);
+                Assert.Equal(100020, nhs.challengeHighScores[9999]);
             });
         }
     }
