@@ -87,11 +87,7 @@ namespace CardArcade6.Tests
             GameThread.Play(game =>
             {
                 game.Join();
-                game.StartArcade("Three Peaks");
-                game.GiveUp();
-                game.Until(() => game.Get<int>("progmode") == 3 && game.Get<int>("round") == 2);
-                game.Set("score1", 60000);
-                game.GiveUp();
+                game.PlayArcadeGameTo(60000);
                 game.Until(() => game.Get<int>("progmode") == 6);
                 Assert.Equal(5, game.Get<int>("myrank"));
                 Assert.Equal(60000, game.Get<Highscores>("hs").highScores[5]);

@@ -10,18 +10,6 @@ namespace CardArcade6.Tests
     {
         static readonly string Player = Environment.UserName;
 
-        /// <summary>Arcade Three Peaks given up twice, with the score set before the second, to its game over and title.</summary>
-        static void PlayArcadeGameTo(TestGame game, int score)
-        {
-            game.NewGame("arcade mode", "Three Peaks");
-            game.Until(() => game.Get<int>("progmode") == 3);
-            game.GiveUp();
-            game.Until(() => game.Get<int>("progmode") == 3 && game.Get<int>("round") == 2);
-            game.Set("score1", score);
-            game.GiveUp();
-            game.Until(() => game.Get<int>("progmode") == 0 && !game.Get<bool>("stallingForTime"));
-        }
-
         [Fact]
         public void FullVersionCreatesAProfileSavesAFinishedGameAndReadsItBack()
         {
@@ -31,7 +19,8 @@ namespace CardArcade6.Tests
                 Assert.Equal(Player, game.Get<string>("currentGamertag"));
                 Assert.Equal("creating  " + Player + "'s  profile...", game.Get<string>("stallingString"));
                 game.Save.cardback = 5;
-                PlayArcadeGameTo(game, 60000);
+                game.PlayArcadeGameTo(60000);
+                game.Until(() => game.Get<int>("progmode") == 0 && !game.Get<bool>("stallingForTime"));
             }, full: true);
             string sav = File.ReadAllText(Path.Combine(GameThread.Storage, "CardArcade Profile Data", Player + ".sav"));
             Assert.Contains("<cardback>5</cardback>", sav);

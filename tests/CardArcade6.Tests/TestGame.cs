@@ -192,6 +192,16 @@ namespace CardArcade6.Tests
             Click("give up");
         }
 
+        /// <summary>Arcade Three Peaks given up twice, the score set before the second: the game ends.</summary>
+        public void PlayArcadeGameTo(int score)
+        {
+            StartArcade("Three Peaks");
+            GiveUp();
+            Until(() => Get<int>("progmode") == 3 && Get<int>("round") == 2);
+            Set("score1", score);
+            GiveUp();
+        }
+
         /// <summary>From the title: new game, then the mode and the game or course.</summary>
         public void NewGame(string mode, string game)
         {
