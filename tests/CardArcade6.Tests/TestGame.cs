@@ -35,7 +35,8 @@ namespace CardArcade6.Tests
         {
             // MonoGame closes OpenAL when a game is disposed and does not open it again for the
             // next game in the same process; and it deletes a disposed game's GL context in the
-            // next game's run loop, after that context's window is gone, which crashes GLX.
+            // next game's run loop, after SDL has closed that context's display, which crashes
+            // GLX (TestGame frees its own context before that; this drops any other).
             Action reset = () =>
             {
                 typeof(SoundEffect).Assembly.GetType("Microsoft.Xna.Framework.Audio.OpenALSoundController").GetMethod("EnsureInitialized").Invoke(null, null);
@@ -217,6 +218,9 @@ namespace CardArcade6.Tests
             GamePad.Set(Vector2.Zero, Vector2.Zero);
             Guide.SetTrialMode(true);
             while (Gamer.Remove(PlayerIndex.One) != null) { }
+            // Frees this game's GL context, and with it its textures, while its display is open.
+            GraphicsDevice.Dispose();
+            typeof(GraphicsDevice).GetMethod("DisposeContexts", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
             base.Dispose(disposing);
         }
     }
