@@ -27,8 +27,7 @@ namespace CardArcade6.Tests
             GameThread.Play(game =>
             {
                 game.Join();
-                game.NewGame("arcade mode", "Three Peaks");
-                game.Until(() => game.Get<int>("progmode") == 3);
+                game.StartArcade("Three Peaks");
                 game.Frames(10);
                 Assert.False(game.Get<bool>("inMenu"));
                 Assert.False(game.Get<bool>("timeticking"));
@@ -74,8 +73,7 @@ namespace CardArcade6.Tests
                 Assert.True(game.Get<bool>("inModeMenu"));
                 game.Press(Buttons.B);
                 Assert.False(game.Get<bool>("inModeMenu"));
-                game.NewGame("arcade mode", "Three Peaks");
-                game.Until(() => game.Get<int>("progmode") == 3);
+                game.StartArcade("Three Peaks");
                 McStockPile stock = game.Get<McStockPile>("stock");
                 int before = stock.howMany();
                 game.Press(Buttons.RightShoulder);
@@ -89,8 +87,7 @@ namespace CardArcade6.Tests
             GameThread.Play(game =>
             {
                 game.Join();
-                game.NewGame("arcade mode", "Three Peaks");
-                game.Until(() => game.Get<int>("progmode") == 3);
+                game.StartArcade("Three Peaks");
                 game.Press(Buttons.Start);
                 Assert.True(game.Get<bool>("inMenu"));
                 game.Click("continue");

@@ -29,8 +29,7 @@ namespace CardArcade6.Tests
                 nhs.highScores[0] = 12345;
                 nhs.highscoresinit[0] = "HOST";
                 nhs.numberOfEntries[0] = 1;
-                game.NewGame("arcade mode", "Three Peaks");
-                game.Until(() => game.Get<int>("progmode") == 3);
+                game.StartArcade("Three Peaks");
 
                 // The other console: find the game's session after its three searches, and join.
                 AvailableNetworkSession open = null;

@@ -60,8 +60,7 @@ namespace CardArcade6.Tests
             GameThread.Play(game =>
             {
                 game.Join();
-                game.NewGame("arcade mode", "Three Peaks");
-                game.Until(() => game.Get<int>("progmode") == 3);
+                game.StartArcade("Three Peaks");
                 SignedInGamer.SignOut(PlayerIndex.One);
                 game.Frame();
                 Assert.Equal(0, game.Get<int>("progmode"));
