@@ -904,7 +904,7 @@ namespace CardArcade6
                             case 10: // leftbuttonclick
                                 OnLButtonDown(gameTime);
                                 break;
-                            // When player is 0 (attract mode), the demo returns to the title
+                            // When p is 0 (attract mode), the demo returns to the title
                             // screen and steps scriptedDemoUpTo through 0..4 in a loop. Otherwise
                             // the demo gives way to a real game from round 1 with the score reset.
                             case 15: // END
