@@ -37,6 +37,27 @@ namespace CardArcade6.Tests
         }
 
         [Fact]
+        public void ThreePeaksEndsTheRoundWithNoMoreMovesWhenTheStockIsOutAndNothingFits()
+        {
+            GameThread.Play(game =>
+            {
+                game.Join();
+                game.StartArcade("Three Peaks");
+                McCardSlot[] slot = game.Slots;
+                for (int i = 0; i < 30; i++) slot[i].newCard(-1);
+                slot[0].newCard(5);
+                slot[30].newCard(10);
+                McStockPile stock = game.Get<McStockPile>("stock");
+                while (!stock.isEmpty()) stock.nextCard();
+                stock.addCard(23);
+                game.ClickAt(stock.returnX() + 25, stock.returnY() + 42);
+                Assert.Equal(23, slot[30].whatCard());
+                Assert.Equal("No more moves!", game.Condition);
+                game.Until(() => game.Get<int>("progmode") == 3 && game.Get<int>("round") == 2);
+            });
+        }
+
+        [Fact]
         public void FiveOnThreePlaysOntoTheSameRankOrSuitAndWinsWithAnEmptyHand()
         {
             GameThread.Play(game =>

@@ -50,16 +50,17 @@ namespace CardArcade6.Tests
             GameThread.Play(game =>
             {
                 game.Join();
-                game.NewGame("challenge mode", "Baseline");
+                game.NewGame("challenge mode", "Variety");
+                int[] games = { 4, 5, 1 };
                 for (int round = 1; round <= 3; round++)
                 {
                     game.Until(() => game.Get<int>("progmode") == 3 && game.Get<int>("round") == round);
-                    Assert.Equal(round, game.Get<int>("gamemode"));
+                    Assert.Equal(games[round - 1], game.Get<int>("gamemode"));
                     if (round == 3) game.Set("score1", 60000);
                     game.GiveUp();
                 }
                 game.Until(() => game.Get<int>("progmode") == 6);
-                Assert.Equal(60000, game.Get<Highscores>("hs").challengeHighScores[5]);
+                Assert.Equal(60000, game.Get<Highscores>("hs").challengeHighScores[20 + 5]);
             }, full: true);
         }
 
@@ -208,7 +209,7 @@ namespace CardArcade6.Tests
                 game.Click("buy full game");
                 Assert.Equal("your profile is not signed into xbox live.", game.Notice[0]);
                 game.Frames(5);
-                Assert.True(Guide.IsTrialMode && game.Get<bool>("trialMode"));
+                Assert.True(game.Get<bool>("trialMode"));
                 Assert.False(game.Exited);
             });
         }

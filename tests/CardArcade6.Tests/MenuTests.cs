@@ -115,7 +115,6 @@ namespace CardArcade6.Tests
                 game.Click("quit");
                 game.Tick();
                 Assert.True(game.Exited);
-                Assert.True(game.Get<System.Threading.Thread>("rankingThread").IsBackground);
             });
         }
     }

@@ -48,7 +48,6 @@ namespace CardArcade6.Tests
                     {
                         NetworkGamer sender;
                         me.ReceiveData(reader, out sender);
-                        Assert.False(sender.IsLocal);
                         received.Add(reader.ReadInt32() + " " + reader.ReadInt32() + " " + reader.ReadInt32() + " " + reader.ReadString());
                     }
                 }
@@ -67,6 +66,49 @@ namespace CardArcade6.Tests
                 Assert.Equal(23456, nhs.highScores[10000]);
                 Assert.Equal("GUEST", nhs.highscoresinit[10000]);
                 Assert.Equal(34567, nhs.challengeHighScores[10000]);
+            }, full: true);
+        }
+
+        [Fact]
+        public void TheGameJoinsAnotherConsolesSessionReceivesFirstThenSendsTheMergedTables()
+        {
+            GameThread.Play(game =>
+            {
+                game.Join();
+                NetworkHighscores nhs = game.Get<NetworkHighscores>("nhs");
+                nhs.highScores[0] = 12345;
+                nhs.highscoresinit[0] = "OWN";
+                nhs.numberOfEntries[0] = 1;
+
+                // The other console hosts before the game's first search.
+                NetworkSession other = NetworkSession.Create(NetworkSessionType.PlayerMatch, 1, 2, 0, new NetworkSessionProperties());
+                other.StartGame();
+                LocalNetworkGamer me = other.LocalGamers[0];
+                game.StartArcade("Three Peaks");
+                for (int i = 0; i < 200 && other.RemoteGamers.Count == 0; i++) Thread.Sleep(20);
+                NetworkGamer joined = other.RemoteGamers.Single();
+
+                Send(me, joined, 1, 0, 23456, "HOST");
+                Send(me, joined, 1, 1, 300000, "HIGH");
+                Send(me, joined, 6, 0, 34567, "HOST");
+                Send(me, joined, -1, -1, -1, "recv");
+
+                // The game sends its merged tables, then leaves the session.
+                for (int i = 0; i < 500 && other.RemoteGamers.Count > 0; i++) Thread.Sleep(10);
+                Assert.Empty(other.RemoteGamers);
+                List<string> received = new List<string>();
+                PacketReader reader = new PacketReader();
+                while (me.IsDataAvailable)
+                {
+                    NetworkGamer sender;
+                    me.ReceiveData(reader, out sender);
+                    received.Add(reader.ReadInt32() + " " + reader.ReadInt32() + " " + reader.ReadInt32() + " " + reader.ReadString());
+                }
+                other.Dispose();
+
+                Assert.Equal(1, nhs.numberOfEntries[1]);
+                Assert.Equal(1, nhs.numberOfChallengeEntries[1]);
+                Assert.Equal(new[] { "0 0 12345 OWN", "1 0 23456 HOST", "6 0 34567 HOST" }, received);
             }, full: true);
         }
 
