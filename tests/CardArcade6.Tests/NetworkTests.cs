@@ -19,6 +19,18 @@ namespace CardArcade6.Tests
             me.SendData(writer, SendDataOptions.ReliableInOrder, to);
         }
 
+        /// <summary>Adds each packet waiting for me as "table entry score name".</summary>
+        static void Receive(LocalNetworkGamer me, List<string> received)
+        {
+            PacketReader reader = new PacketReader();
+            while (me.IsDataAvailable)
+            {
+                NetworkGamer sender;
+                me.ReceiveData(reader, out sender);
+                received.Add(reader.ReadInt32() + " " + reader.ReadInt32() + " " + reader.ReadInt32() + " " + reader.ReadString());
+            }
+        }
+
         [Fact]
         public void TheGameHostsAndSwapsRankingTablesWithAnotherConsole()
         {
@@ -41,16 +53,8 @@ namespace CardArcade6.Tests
                 NetworkGamer host = other.RemoteGamers.Single();
 
                 List<string> received = new List<string>();
-                PacketReader reader = new PacketReader();
                 for (int i = 0; i < 500 && !received.Contains("-1 -1 -1 recv"); i++, Thread.Sleep(10))
-                {
-                    while (me.IsDataAvailable)
-                    {
-                        NetworkGamer sender;
-                        me.ReceiveData(reader, out sender);
-                        received.Add(reader.ReadInt32() + " " + reader.ReadInt32() + " " + reader.ReadInt32() + " " + reader.ReadString());
-                    }
-                }
+                    Receive(me, received);
                 Assert.Equal(new[] { "0 0 12345 HOST", "-1 -1 -1 recv" }, received);
 
                 Send(me, host, 1, 0, 23456, "GUEST");
@@ -97,13 +101,7 @@ namespace CardArcade6.Tests
                 for (int i = 0; i < 500 && other.RemoteGamers.Count > 0; i++) Thread.Sleep(10);
                 Assert.Empty(other.RemoteGamers);
                 List<string> received = new List<string>();
-                PacketReader reader = new PacketReader();
-                while (me.IsDataAvailable)
-                {
-                    NetworkGamer sender;
-                    me.ReceiveData(reader, out sender);
-                    received.Add(reader.ReadInt32() + " " + reader.ReadInt32() + " " + reader.ReadInt32() + " " + reader.ReadString());
-                }
+                Receive(me, received);
                 other.Dispose();
 
                 Assert.Equal(1, nhs.numberOfEntries[1]);
