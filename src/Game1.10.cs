@@ -97,11 +97,11 @@ namespace CardArcade6
                     isRerun = true;
             if (!challengemode && nhs.numberOfEntries[gamemode - 1] < 10000)
             {
-                mynetworkrank = nhs.numberOfEntries[gamemode - 1] + 1;
+                mynetworkrank = nhs.numberOfEntries[gamemode - 1];
             }
             if (challengemode && nhs.numberOfChallengeEntries[gamemode - 1] < 10000)
             {
-                mynetworkrank = nhs.numberOfChallengeEntries[gamemode - 1] + 1;
+                mynetworkrank = nhs.numberOfChallengeEntries[gamemode - 1];
             }
             bool playerAlreadyPresent = false;
             int oldRank = -1;
@@ -134,7 +134,7 @@ namespace CardArcade6
             }
             if ((playerAlreadyPresent && score1 > oldScore) || !playerAlreadyPresent)
             {
-                if (playerAlreadyPresent && score1 > oldScore)
+                if (playerAlreadyPresent && score1 > oldScore && (gametype == 1 || gametype == 3))
                 {
                     if (!challengemode)
                     {
@@ -215,11 +215,11 @@ namespace CardArcade6
                     isRerun = true;
             if (!isChallengeMode && nhs.numberOfEntries[whichTable] < 10000)
             {
-                mynetworkrank = nhs.numberOfEntries[whichTable] + 1;
+                mynetworkrank = nhs.numberOfEntries[whichTable];
             }
             if (isChallengeMode && nhs.numberOfChallengeEntries[whichTable] < 10000)
             {
-                mynetworkrank = nhs.numberOfChallengeEntries[whichTable] + 1;
+                mynetworkrank = nhs.numberOfChallengeEntries[whichTable];
             }
             bool playerAlreadyPresent = false;
             int oldRank = -1;

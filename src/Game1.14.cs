@@ -398,7 +398,7 @@ namespace CardArcade6
                             networkSession = NetworkSession.Create(NetworkSessionType.PlayerMatch, 1, 2, 0, props);
                         }
                         catch { networkDisabled = true; networkStatus = NETWORK_IDLE; }
-                        finally
+                        if (networkDisabled == false)
                         {
                             if (isDedicatedServer == false) networkSessionsThisGame++;
                             networkSessionLastStartTime = gameTime.TotalGameTime.TotalMilliseconds;
@@ -587,7 +587,8 @@ namespace CardArcade6
             // In that case the find is only ended and no session is joined.
             if (networkSearch != null && networkSearch.IsCompleted && networkStatus != NETWORK_IDLE && p == 1 && progmode == 3)
             {
-                AvailableNetworkSessionCollection sessions = NetworkSession.EndFind(result);
+                AvailableNetworkSessionCollection sessions = null;
+                try { sessions = NetworkSession.EndFind(result); } catch { }
                 if (sessions == null) { networkStatus = NETWORK_IDLE; return; }
                 displayNumberOfSessions = true;
                 numberOfSessions = sessions.Count;
@@ -603,7 +604,7 @@ namespace CardArcade6
                 {
                     try { networkSession = NetworkSession.Join(sessions[validSessionFound]); }
                     catch { networkStatus = NETWORK_IDLE; }
-                    finally
+                    if (networkStatus != NETWORK_IDLE)
                     {
                         if (isDedicatedServer == false) networkSessionsThisGame++;
                         networkSession.GamerJoined += NetworkSessionGamerJoined;
@@ -616,13 +617,13 @@ namespace CardArcade6
                 }
                 else { networkStatus = NETWORK_IDLE; return; }
             }
-            else { networkSearch = null; NetworkSession.EndFind(result); }
+            else { networkSearch = null; try { NetworkSession.EndFind(result); } catch { } }
         }
         private void NetworkSessionGamerJoined(Object sender, GamerJoinedEventArgs args)
         {
             // Only the host switches to active when someone joins. A joining player is already set
             // to active in NetworkSessionJoin.
-            if (networkIsHosting) networkStatus = NETWORK_ACTIVE;
+            if (networkIsHosting && !args.Gamer.IsLocal) networkStatus = NETWORK_ACTIVE;
             foreach (LocalNetworkGamer gamer in networkSession.LocalGamers)
             {
                 foreach (NetworkGamer remoteGamer in networkSession.RemoteGamers)

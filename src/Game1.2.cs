@@ -111,11 +111,11 @@ namespace CardArcade6
                 int cropX = 0;
                 if (1920f * backgroundScale > resX)
                 {
-                    cropX = (int)((1920f * backgroundScale - resX) / 2f);
+                    cropX = (int)((1920f - resX / backgroundScale) / 2f);
                 }
                 Rectangle source = new Rectangle(cropX, 0, 1920 - 2 * cropX, 1080);
-                // This keeps the scaled source from running past the right edge. With a scale of
-                // 0.75 and resX 1080, the width is limited to 1440 source pixels.
+                // This keeps the scaled source from running past the right edge when cropX was
+                // rounded down.
                 if (source.Width * backgroundScale > resX)
                 {
                     source.Width = (int)(resX / backgroundScale);

@@ -183,10 +183,14 @@ namespace CardArcade6
                     if (mouseVelocity.X != 0f && mouseVelocity.Y == 0f)
                     {
                         mousePosition.X += mouseVelocity.X;
+                        mouseScreenPosition = mousePosition;
+                        lastInputWasAlt = false;
                     }
                     if (mouseVelocity.Y != 0f && mouseVelocity.X == 0f)
                     {
                         mousePosition.Y += mouseVelocity.Y;
+                        mouseScreenPosition = mousePosition;
+                        lastInputWasAlt = false;
                     }
                     // For diagonal movement, both axes take the larger of the two speeds, each
                     // keeping its own sign. For example, X = 3 and Y = -1 becomes Y = -3, so the

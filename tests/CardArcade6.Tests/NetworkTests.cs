@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Net;
 using Xunit;
 
@@ -96,17 +97,55 @@ namespace CardArcade6.Tests
                 Send(me, joined, 1, 1, 300000, "HIGH");
                 Send(me, joined, 6, 0, 34567, "HOST");
                 Send(me, joined, -1, -1, -1, "recv");
+                // The next console's session, which it ends between the game's next search and join.
+                NetworkSession gone = NetworkSession.Create(NetworkSessionType.PlayerMatch, 1, 2, 0, new NetworkSessionProperties());
+                IAsyncResult search = game.Get<IAsyncResult>("networkSearch");
 
                 // The game sends its merged tables, then leaves the session.
-                for (int i = 0; i < 500 && other.RemoteGamers.Count > 0; i++) Thread.Sleep(10);
+                for (int i = 0; i < 5000 && other.RemoteGamers.Count > 0; i++) Thread.Sleep(1);
                 Assert.Empty(other.RemoteGamers);
-                List<string> received = new List<string>();
-                Receive(me, received);
                 other.Dispose();
 
+                // The join fails: the game does not go active (103) in its last, ended session.
+                for (int i = 0; i < 500 && game.Get<IAsyncResult>("networkSearch") == search; i++) Thread.Sleep(1);
+                gone.Dispose();
+                for (int i = 0; i < 500 && game.Get<int>("networkStatus") == 101; i++) Thread.Sleep(1);
+                Thread.Sleep(5);
+                Assert.NotEqual(103, game.Get<int>("networkStatus"));
+                game.Set("p", 0);
+
+                List<string> received = new List<string>();
+                Receive(me, received);
                 Assert.Equal(1, nhs.numberOfEntries[1]);
                 Assert.Equal(1, nhs.numberOfChallengeEntries[1]);
                 Assert.Equal(new[] { "0 0 12345 OWN", "1 0 23456 HOST", "6 0 34567 HOST" }, received);
+            }, full: true);
+        }
+
+        [Fact]
+        public void AGameOverScoreJoinsTheNetworkTableAndABetterHowToPlayGameLeavesItThere()
+        {
+            GameThread.Play(game =>
+            {
+                game.Join();
+                NetworkHighscores nhs = game.Get<NetworkHighscores>("nhs");
+                string me = game.Get<string>("currentGamertag");
+                game.PlayArcadeGameTo(0);
+                game.Until(() => game.Get<int>("progmode") == 6);
+                Assert.Equal(1, nhs.numberOfEntries[0]);
+                Assert.Equal(me, nhs.highscoresinit[0]);
+
+                game.Until(() => game.Get<int>("progmode") == 0 && !game.Get<bool>("stallingForTime"));
+                game.Join();
+                game.NewGame("how to play", "Three Peaks");
+                game.Until(() => game.Get<bool>("inScriptedDemo"));
+                game.Press(Buttons.Start);
+                game.Until(() => game.Get<int>("progmode") == 3 && !game.Get<bool>("inScriptedDemo"));
+                game.Set("score1", 5000);
+                game.GiveUp();
+                game.Until(() => game.Get<int>("progmode") == 0);
+                Assert.Equal(1, nhs.numberOfEntries[0]);
+                Assert.Equal(me, nhs.highscoresinit[0]);
             }, full: true);
         }
 
